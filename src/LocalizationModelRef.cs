@@ -1,0 +1,67 @@
+using System;
+
+using ZenviRex.Core;
+using ZenviRex.Core.Reflection;
+using ZenviRex.LocalizationLibrary.Utilities;
+using System.Collections.Generic;
+
+namespace ZenviRex.LocalizationLibrary
+{
+    /// <summary>
+    /// Holds a model through a weak reference so registration never keeps the model alive; the
+    /// table drops entries once the target is collected.
+    /// </summary>
+    public class LocalizationModelRef
+    {
+        private WeakReference _weakReference;
+
+        public LocalizationModelRef(object target)
+        {
+            this._weakReference = new WeakReference(target);
+        }
+
+        public Boolean IsAlive
+        {
+            get { return this._weakReference.IsAlive; }
+        }
+
+        public Object Target
+        {
+            get { return this._weakReference.Target; }
+
+            set { this._weakReference.Target = value; }
+        }
+
+        /// <summary>
+        /// Hashes the target, not this wrapper, so two refs to one model collide as the same key; a
+        /// dead or null target hashes to zero.
+        /// </summary>
+        public override int GetHashCode()
+        {
+            int result = 0;
+            if (IsAlive)
+            {
+                object target = Target;
+                if (target != null)
+                {
+                    result = target.GetHashCode();
+                }
+            }
+            
+            return result;
+        }
+
+        /// <summary>
+        /// Sets the thread culture first; the returned list is always empty here.
+        /// </summary>
+        internal PropertyInfoRef[] PublishAllPropertiesValue()
+        {
+            
+            LocalizationManager.EnsureCurrentThreadCulture();
+
+            List<PropertyInfoRef> localizedProperties = new List<PropertyInfoRef>();
+            
+            return localizedProperties.ToArray();
+        }
+    }
+}

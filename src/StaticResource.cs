@@ -1,0 +1,83 @@
+using System;
+using ZenviRex.Core.Interface;
+
+namespace ZenviRex.LocalizationLibrary
+{
+    /// <summary>
+    /// Resource identified by key and type; equality needs both, but the hash uses the key only,
+    /// which is consistent since equal items share a key.
+    /// </summary>
+    internal class StaticResource : IResource
+    {
+        public StaticResource(string key, Type resourceType)
+        {
+            // Only null and empty are rejected; white space passes despite the message.
+            if (String.IsNullOrEmpty(key))
+            {
+                throw new ArgumentException("key parameter shouldn't be either null or equals at white space.");
+            }
+
+            if (resourceType == null)
+            {
+                throw new ArgumentNullException("resourceType parameter shouldn't be null.");
+            }
+            Key = key;
+            ResourceType = resourceType;
+        }
+
+        #region Properties
+
+        private string _key;
+        public string Key
+        {
+            get { return this._key; }
+            private set { this._key = value; }
+        }
+
+        private Type _resourceType;
+        public Type ResourceType
+        {
+            get { return this._resourceType; }
+            private set { this._resourceType = value; }
+        }
+
+        #endregion Properties
+
+        #region object implementation
+
+        public override int GetHashCode()
+        {
+            return Key.GetHashCode();
+        }
+
+        public override bool Equals(object obj)
+        {
+            bool result = false;
+            if (this == obj)
+            {
+                result = true;
+            }
+            else if (obj == null || obj.GetType() != GetType())
+            {
+                result = false;
+            }
+            else
+            {
+                StaticResource other = obj as StaticResource;
+                result = other.Key.Equals(Key) && other.ResourceType.AssemblyQualifiedName.Equals(ResourceType.AssemblyQualifiedName);
+            }
+
+            return result;
+        }
+
+        #endregion object implementation
+
+        /// <summary>
+        /// Always returns null.
+        /// </summary>
+        public Object GetLocalizedValue()
+        {
+            return null;
+        }
+    }
+}
