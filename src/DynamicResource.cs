@@ -87,7 +87,8 @@ namespace ZenviRex.LocalizationLibrary
             bool isAdded = false;
 
             // The lock covers the check, the write and the publish, so Add calls on the same
-            // resource are serialized. The readers below take no lock.
+            // resource are serialized, and so is GetLocalizedLanguages, whose enumeration a write
+            // would break. The other readers below take no lock.
             lock (this.DynamicResourceItems)
             {
                 isAdded = false;
@@ -124,9 +125,12 @@ namespace ZenviRex.LocalizationLibrary
         {
             List<Language> list = new List<Language>();
 
-            foreach (KeyValuePair<Language, object> item in this.DynamicResourceItems)
+            lock (this.DynamicResourceItems)
             {
-                list.Add(item.Key);
+                foreach (KeyValuePair<Language, object> item in this.DynamicResourceItems)
+                {
+                    list.Add(item.Key);
+                }
             }
 
             return list.ToArray();

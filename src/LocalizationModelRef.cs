@@ -2,7 +2,6 @@ using System;
 
 using ZenviRex.Core;
 using ZenviRex.Core.Reflection;
-using ZenviRex.LocalizationLibrary.Utilities;
 using System.Collections.Generic;
 
 namespace ZenviRex.LocalizationLibrary

@@ -73,8 +73,8 @@ namespace System
                 {
                     // Asks for a translation for this language before reading it, so a later
                     // iteration may see the background result.
-                    descriptor.EnforceLocalization(language);
-                    returnValue =  descriptor[language];
+                    descriptor.EnforceLocalization((Language)language);
+                    returnValue =  descriptor[(Language)language];
                 }
                 else
                 {

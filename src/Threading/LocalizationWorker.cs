@@ -78,16 +78,20 @@ namespace ZenviRex.LocalizationLibrary.Threading
                 Boolean hasJobStarted = false;
                 // Drains the whole queue before starting jobs so every pending token gets a job in
                 // this pass.
-                while (!TokensQueue.IsEmpty)
+                while (true)
                 {
-                    if (ForceTermination)
+                    // Taken under the queue's lock, as other threads enqueue while this one reads.
+                    lock (TokensQueue)
                     {
-                        token = null;
-                        break;
-                    }
-                    else
-                    {
-                        token = TokensQueue.Pop();
+                        if (ForceTermination || TokensQueue.Count == 0)
+                        {
+                            token = null;
+                            break;
+                        }
+                        else
+                        {
+                            token = TokensQueue.Dequeue();
+                        }
                     }
 
                     if (token != null)
