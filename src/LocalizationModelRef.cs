@@ -51,7 +51,8 @@ namespace ZenviRex.LocalizationLibrary
         }
 
         /// <summary>
-        /// Sets the thread culture first; the returned list is always empty here.
+        /// Sets the thread culture first, then gives each property of the live target that is bound
+        /// to a resource the resource's value, notifies it and returns those properties.
         /// </summary>
         internal PropertyInfoRef[] PublishAllPropertiesValue()
         {
@@ -59,6 +60,27 @@ namespace ZenviRex.LocalizationLibrary
             LocalizationManager.EnsureCurrentThreadCulture();
 
             List<PropertyInfoRef> localizedProperties = new List<PropertyInfoRef>();
+            object target = Target;
+            if (target != null)
+            {
+                foreach (PropertyInfoRef propertyInfoRef in AssemblyManager.ReflectionCache.LoadType(target.GetType()).GetProperties())
+                {
+                    if (propertyInfoRef.Resource != null)
+                    {
+                        string propertyName = propertyInfoRef.PropertyInfo.Name;
+                        propertyInfoRef.PropertyInfo.SetValue(target, propertyInfoRef.Resource.GetLocalizedValue());
+                        localizedProperties.Add(propertyInfoRef);
+
+                        LocalizationModel localizationModel = target as LocalizationModel;
+                        if (localizationModel != null)
+                        {
+                            localizationModel.OnPropertyChange(propertyName);
+                        }
+
+                        target.RaiseOnPropertyChangeMethod(propertyName);
+                    }
+                }
+            }
             
             return localizedProperties.ToArray();
         }

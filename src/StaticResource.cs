@@ -1,4 +1,5 @@
 using System;
+using System.Reflection;
 using ZenviRex.Core.Interface;
 
 namespace ZenviRex.LocalizationLibrary
@@ -73,11 +74,13 @@ namespace ZenviRex.LocalizationLibrary
         #endregion object implementation
 
         /// <summary>
-        /// Always returns null.
+        /// Returns the value of the resource type's static property named Key, as a resx-generated
+        /// class has one per key, read under the thread's current culture; null when there is none.
         /// </summary>
         public Object GetLocalizedValue()
         {
-            return null;
+            PropertyInfo property = ResourceType.GetProperty(Key, BindingFlags.Static | BindingFlags.Public | BindingFlags.NonPublic);
+            return property != null ? property.GetValue(null) : null;
         }
     }
 }

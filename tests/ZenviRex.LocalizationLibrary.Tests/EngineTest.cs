@@ -1,5 +1,7 @@
 using System;
+using System.Collections.Concurrent;
 using System.Collections.Generic;
+using System.Globalization;
 using System.Reflection;
 using System.Runtime.CompilerServices;
 using System.Runtime.ExceptionServices;
@@ -64,12 +66,38 @@ namespace ZenviRex.LocalizationLibrary.Tests
     }
 
     /// <summary>
-    /// A model whose text only the provider has.
+    /// A resource class as resx generates one: a static property per key, read under the UI culture.
     /// </summary>
-    public class Farewells
+    public static class Strings
     {
+        public static string Title
+        {
+            get { return CultureInfo.CurrentUICulture.Name == "fr" ? "Titre" : "Title"; }
+        }
+    }
+
+    /// <summary>
+    /// The application's model: attribute values, a resource class value and a provider value.
+    /// </summary>
+    public class TestModel : LocalizationModel
+    {
+        public readonly ConcurrentQueue<string> Changed = new ConcurrentQueue<string>();
+
+        [Localize("Title", typeof(Strings))]
+        public string Title { get; set; }
+
+        [LocalizeDynamically("Greeting", "en", "Hello")]
+        [LocalizeDynamically("Greeting", "fr", "Bonjour")]
+        public string Greeting { get; set; }
+
         [LocalizeDynamically("Farewell")]
         public string Farewell { get; set; }
+
+        [OnPropertyChangeMethod(null)]
+        private void OnLocalized(string propertyName)
+        {
+            Changed.Enqueue(propertyName);
+        }
     }
 
     /// <summary>

@@ -43,7 +43,7 @@ namespace ZenviRex.LocalizationLibrary.Tests
         [Fact]
         public void SwitchingLanguageMovesCultureRaisesEventAndQueuesMissingTranslations()
         {
-            LocalizationManager.RegisterLocalizationModel(new Farewells());
+            var model = new TestModel();
             LanguageChangedEventArgs seen = null;
             int raised = 0;
             LanguageChangedEventHandler handler = (sender, e) => { seen = e; raised++; };
@@ -64,7 +64,7 @@ namespace ZenviRex.LocalizationLibrary.Tests
             Assert.Equal(new CultureInfo("de"), Thread.CurrentThread.CurrentCulture);
             Assert.Equal(new CultureInfo("de"), Thread.CurrentThread.CurrentUICulture);
             Assert.Throws<ArgumentNullException>(() => LocalizationManager.CurrentLanguage = null);
-            WaitFor(() => "Auf Wiedersehen".Equals(LocalizationManager.GetResourceDescription("Farewell")[(Language)"de"]));
+            WaitFor(() => "Auf Wiedersehen".Equals(model.Farewell));
         }
 
         [Fact]
@@ -72,6 +72,7 @@ namespace ZenviRex.LocalizationLibrary.Tests
         {
             LocalizationManager.CurrentLanguage = (Language)"fr";
             LocalizationManager.RegisterAssembly(GetType().Assembly);
+            var model = new TestModel();
             object sender = null;
             EventHandler handler = (s, e) => sender = s;
             LocalizationManager.OnReset += handler;
@@ -87,6 +88,8 @@ namespace ZenviRex.LocalizationLibrary.Tests
             Assert.Equal("LocalizationManager", sender);
             Assert.Equal("fr", LocalizationManager.CurrentLanguage.Code);
             Assert.Null(LocalizationManager.GetResourceDescription("Motto"));
+            LocalizationManager.CurrentLanguage = (Language)"en";
+            Assert.Equal("Bonjour", model.Greeting);
             LocalizationManager.RegisterAssembly(GetType().Assembly);
             Assert.Equal("Devise", LocalizationManager.GetResourceDescription("Motto")[(Language)"fr"]);
         }

@@ -8,12 +8,13 @@ namespace ZenviRex.LocalizationLibrary.Tests
     public class ProviderTests : EngineTest
     {
         [Fact]
-        public void TheProvidersValueIsStoredAndAThrowingProviderStillCompletes()
+        public void TheProvidersValueIsStoredAndShownAndAThrowingProviderStillCompletes()
         {
-            LocalizationManager.RegisterLocalizationModel(new Farewells());
+            var model = new TestModel();
             LocalizationManager.RegisterLocalizationModel(new Broken());
 
-            WaitFor(() => "Goodbye".Equals(LocalizationManager.GetResourceDescription("Farewell")[(Language)"en"]));
+            WaitFor(() => "Goodbye".Equals(model.Farewell));
+            Assert.Equal("Goodbye", LocalizationManager.GetResourceDescription("Farewell")[(Language)"en"]);
             DynamicResourceDescription broken = LocalizationManager.GetResourceDescription("Broken");
             WaitFor(() => Array.IndexOf(broken.GetLocalizedLanguages(), (Language)"en") >= 0);
             Assert.Null(broken[(Language)"en"]);

@@ -27,7 +27,7 @@ namespace ZenviRex.LocalizationLibrary.Tests
             TestProvider.Gate.Reset();
             try
             {
-                LocalizationManager.RegisterLocalizationModel(new Farewells());
+                new TestModel();
                 Assert.Null("Farewell".Localize(false));
                 LocalizationManager.MaxWaitingMillisecondForLocalization = 100;
                 Assert.Null("Farewell".Localize());
