@@ -112,6 +112,7 @@ namespace ZenviRex.LocalizationLibrary.Threading
 
                 // then start job if available
                 DynamicResourceToken[] inactiveTokens = null;
+                DynamicResourceToken[] pendingTokens;
                 lock (Jobs)
                 {
                     foreach (KeyValuePair<DynamicResourceToken, LocalizationJob> keyValuePairJob in Jobs)
@@ -142,7 +143,14 @@ namespace ZenviRex.LocalizationLibrary.Threading
                             Jobs.Remove(inactiveToken);
                         }
                     }
+
+                    // The queue was drained above, so the jobs hold every token still waiting or
+                    // running.
+                    pendingTokens = new DynamicResourceToken[Jobs.Count];
+                    Jobs.Keys.CopyTo(pendingTokens, 0);
                 }
+
+                LocalizationManager.SetCurrentTokenLocalization(pendingTokens);
 
                 // Sleeps only on idle passes to avoid spinning at full CPU; a pass that started
                 // jobs loops again at once.

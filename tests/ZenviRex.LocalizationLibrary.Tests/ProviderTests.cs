@@ -1,4 +1,6 @@
 using System;
+using System.Collections.Concurrent;
+using System.ComponentModel;
 using Xunit;
 using ZenviRex.LocalizationLibrary;
 using ZenviRex.LocalizationLibrary.Attributes;
@@ -18,6 +20,35 @@ namespace ZenviRex.LocalizationLibrary.Tests
             DynamicResourceDescription broken = LocalizationManager.GetResourceDescription("Broken");
             WaitFor(() => Array.IndexOf(broken.GetLocalizedLanguages(), (Language)"en") >= 0);
             Assert.Null(broken[(Language)"en"]);
+        }
+
+        [Fact]
+        public void IsLocalizingWhileTheProviderWorksOnTheCurrentLanguage()
+        {
+            var seen = new ConcurrentQueue<bool>();
+            PropertyChangedEventHandler handler = (sender, e) =>
+            {
+                if (e.PropertyName == "IsLocalizing")
+                {
+                    seen.Enqueue(((LocalizationEngineInfo)sender).IsLocalizing);
+                }
+            };
+            WaitFor(() => !LocalizationManager.EngineInfo.IsLocalizing);
+            LocalizationManager.EngineInfo.PropertyChanged += handler;
+            TestProvider.Gate.Reset();
+            try
+            {
+                new TestModel();
+                WaitFor(() => LocalizationManager.EngineInfo.IsLocalizing);
+            }
+            finally
+            {
+                TestProvider.Gate.Set();
+            }
+
+            WaitFor(() => !LocalizationManager.EngineInfo.IsLocalizing);
+            LocalizationManager.EngineInfo.PropertyChanged -= handler;
+            Assert.Equal(new[] { true, false }, seen);
         }
 
         private class Broken
