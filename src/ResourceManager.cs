@@ -40,9 +40,8 @@ namespace ZenviRex.LocalizationLibrary
         /// </summary>
         public void Merge(ResourceManager rm, string table)
         {
-            // Matching is by substring, so a table whose name ends another recorded name, such as
-            // "B" after "AB", is treated as already merged.
-            if (ProcessedTables.Contains(table + ";"))
+            // A leading ';' makes the lookup match whole names only, so "B" is merged after "AB".
+            if ((";" + ProcessedTables).Contains(";" + table + ";"))
                 return;
             ProcessedTables += table + ";";
 
