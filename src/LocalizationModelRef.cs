@@ -63,6 +63,7 @@ namespace ZenviRex.LocalizationLibrary
             object target = Target;
             if (target != null)
             {
+                LocalizationModel localizationModel = target as LocalizationModel;
                 foreach (PropertyInfoRef propertyInfoRef in AssemblyManager.ReflectionCache.LoadType(target.GetType()).GetProperties())
                 {
                     if (propertyInfoRef.Resource != null)
@@ -71,7 +72,6 @@ namespace ZenviRex.LocalizationLibrary
                         propertyInfoRef.PropertyInfo.SetValue(target, propertyInfoRef.Resource.GetLocalizedValue());
                         localizedProperties.Add(propertyInfoRef);
 
-                        LocalizationModel localizationModel = target as LocalizationModel;
                         if (localizationModel != null)
                         {
                             localizationModel.OnPropertyChange(propertyName);

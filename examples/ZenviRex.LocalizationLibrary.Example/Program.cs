@@ -26,7 +26,8 @@ namespace ZenviRex.LocalizationLibrary.Example
     }
 
     /// <summary>
-    /// A resource class with one static property per key, read under the UI culture.
+    /// A resource class with one static property per key, read under the UI culture; English is
+    /// the fallback, as in a resx.
     /// </summary>
     public static class Strings
     {
@@ -37,7 +38,11 @@ namespace ZenviRex.LocalizationLibrary.Example
 
         public static string Title
         {
-            get { return Titles[CultureInfo.CurrentUICulture.TwoLetterISOLanguageName]; }
+            get
+            {
+                string title;
+                return Titles.TryGetValue(CultureInfo.CurrentUICulture.TwoLetterISOLanguageName, out title) ? title : Titles["en"];
+            }
         }
     }
 
