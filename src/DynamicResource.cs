@@ -28,7 +28,7 @@ namespace ZenviRex.LocalizationLibrary
         /// <param name="resourceID">The dynamic resource unique id.</param>
         public DynamicResource(string resourceID)
         {
-            if (string.IsNullOrEmpty(resourceID))
+            if (string.IsNullOrWhiteSpace(resourceID))
             {
                 throw new ArgumentException("resourceID parameter shoul dn't be either null or equals at white space.");
             }
@@ -53,9 +53,12 @@ namespace ZenviRex.LocalizationLibrary
                 object value = null;
                 
                 // value is null if language is not supported.
-                if (language != null && this.DynamicResourceItems.ContainsKey(language))
+                lock (this.DynamicResourceItems)
                 {
-                    value = this.DynamicResourceItems[language];
+                    if (language != null && this.DynamicResourceItems.ContainsKey(language))
+                    {
+                        value = this.DynamicResourceItems[language];
+                    }
                 }
 
                 return value;
@@ -87,8 +90,7 @@ namespace ZenviRex.LocalizationLibrary
             bool isAdded = false;
 
             // The lock covers the check, the write and the publish, so Add calls on the same
-            // resource are serialized, and so is GetLocalizedLanguages, whose enumeration a write
-            // would break. The other readers below take no lock.
+            // resource are serialized, and so are the readers, which take the same lock.
             lock (this.DynamicResourceItems)
             {
                 isAdded = false;
@@ -140,12 +142,15 @@ namespace ZenviRex.LocalizationLibrary
         {
             object value = null;
 
-            // Reads LocalizationManager.CurrentLanguage twice. If the language changes between the
-            // two reads, the value can come from a different language than the one checked, or the
-            // read can throw.
-            if (this.DynamicResourceItems.ContainsKey(LocalizationManager.CurrentLanguage))
+            // Reads LocalizationManager.CurrentLanguage once, so the value comes from the language
+            // checked.
+            Language language = LocalizationManager.CurrentLanguage;
+            lock (this.DynamicResourceItems)
             {
-                value = this.DynamicResourceItems[LocalizationManager.CurrentLanguage];
+                if (this.DynamicResourceItems.ContainsKey(language))
+                {
+                    value = this.DynamicResourceItems[language];
+                }
             }
 
             return value;
@@ -163,9 +168,12 @@ namespace ZenviRex.LocalizationLibrary
             {
                 token = new DynamicResourceToken(this.ResourceID, language);
 
-                if (this.DynamicResourceItems.ContainsKey(language))
+                lock (this.DynamicResourceItems)
                 {
-                    token.Value = this.DynamicResourceItems[language];
+                    if (this.DynamicResourceItems.ContainsKey(language))
+                    {
+                        token.Value = this.DynamicResourceItems[language];
+                    }
                 }
             }
 

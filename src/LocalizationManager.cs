@@ -272,22 +272,23 @@ namespace ZenviRex.LocalizationLibrary
         }
 
         /// <summary>
-        /// Locks are taken in a fixed order so no other path holding a subset of them can deadlock
-        /// with this one; the current language is kept.
+        /// Locks are taken in a fixed order, the resource table before the models table and both
+        /// before the registered lists, as the registrations take them, so no other path holding a
+        /// subset of them can deadlock with this one; the current language is kept.
         /// </summary>
         public static void Reset()
         {
             lock (LocalizationWorker)
             {
-                lock (RegisteredAssemblies)
+                lock (DynamicResourcesTable)
                 {
-                    lock (RegisteredLocalizationModels)
+                    lock (LocalizationModelsTable)
                     {
-                        lock (LocalizationModelsTable)
+                        lock (RegisteredLocalizationModels)
                         {
                             lock (StaticResourcesTable)
                             {
-                                lock (DynamicResourcesTable)
+                                lock (RegisteredAssemblies)
                                 {
                                     LocalizationWorker.Reset();
                                     RegisteredAssemblies.Clear();
@@ -303,10 +304,13 @@ namespace ZenviRex.LocalizationLibrary
             }
 
             // Raised after all locks are released, so handlers may call back into the manager.
-            if (_onReset != null)
+            // Copied to a local so a concurrent unsubscribe cannot null it between the check and
+            // the call.
+            EventHandler onReset = _onReset;
+            if (onReset != null)
             {
                 // The sender is the string "LocalizationManager", not an instance.
-                _onReset("LocalizationManager", EventArgs.Empty);
+                onReset("LocalizationManager", EventArgs.Empty);
             }
         }
 
@@ -520,8 +524,8 @@ namespace ZenviRex.LocalizationLibrary
                                                 if (localizationAttribute is LocalizeAttribute)
                                                 {
                                                     // A static attribute is rejected after any other
-                                                    // attribute; once one is accepted, dynamic
-                                                    // attributes that follow are not rejected.
+                                                    // attribute, and once one is accepted, so are the
+                                                    // dynamic attributes that follow.
                                                     if (isStatic != null)
                                                     {
                                                         throw new InvalidOperationException("Invalid operation occurs because of a wrong definition of the localization attribute. You can register only one static resources for each property");
@@ -533,6 +537,7 @@ namespace ZenviRex.LocalizationLibrary
 
                                                     StaticResourcesTable.Add(staticResource);
                                                     propertyReflectionInfo.Resource = staticResource;
+                                                    isStatic = true;
                                                     // Static resources need no queueing or translation;
                                                     // the property takes its text from the resource
                                                     // type.
@@ -541,12 +546,12 @@ namespace ZenviRex.LocalizationLibrary
 
                                                 if (localizationAttribute is LocalizeDynamicallyAttribute)
                                                 {
-                                                    // isStatic is never set to true in this method, so
-                                                    // this check never throws.
                                                     if (isStatic == true)
                                                     {
                                                         throw new InvalidOperationException("Invalid operation occurs because of a wrong definition of the localization attribute .");
                                                     }
+
+                                                    isStatic = false;
 
                                                     LocalizeDynamicallyAttribute dynamicLocalizationAttribute = localizationAttribute as LocalizeDynamicallyAttribute;
 

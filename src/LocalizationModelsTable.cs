@@ -37,9 +37,12 @@ namespace ZenviRex.LocalizationLibrary
             {
                 lock (this.RegisteredLocalizationModel)
                 {
-                    // A dead ref hashes to zero, so this removes the entry under key zero, not
-                    // necessarily the entry this ref was stored under.
-                    this.RegisteredLocalizationModel.Remove(localizationModelRef.GetHashCode());
+                    // A dead ref hashes to zero, so its entry is found by the ref itself, not by
+                    // its hash.
+                    foreach (var item in this.RegisteredLocalizationModel.Where(item => item.Value == localizationModelRef).ToArray())
+                    {
+                        this.RegisteredLocalizationModel.Remove(item.Key);
+                    }
                 }
 
                 result = false;

@@ -12,8 +12,7 @@ namespace ZenviRex.LocalizationLibrary
     {
         public StaticResource(string key, Type resourceType)
         {
-            // Only null and empty are rejected; white space passes despite the message.
-            if (String.IsNullOrEmpty(key))
+            if (String.IsNullOrWhiteSpace(key))
             {
                 throw new ArgumentException("key parameter shouldn't be either null or equals at white space.");
             }

@@ -27,9 +27,8 @@ namespace ZenviRex.LocalizationLibrary.Attributes
         /// <param name="value">The localized value.</param>
         public DynamicResourcePartAttribute(string resourceID, string language, object value)
         {
-            // Rejects null and empty IDs only; an ID of blank spaces passes, despite what the
-            // message says.
-            if (string.IsNullOrEmpty(resourceID))
+            // Rejects null, empty and blank IDs.
+            if (string.IsNullOrWhiteSpace(resourceID))
             {
                 throw new ArgumentException("resourceID parameter shouldn't be either null or equals at white space.");
             }

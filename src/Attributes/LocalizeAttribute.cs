@@ -30,8 +30,8 @@ namespace ZenviRex.LocalizationLibrary.Attributes
         /// </param>
         public LocalizeAttribute(string key, Type resourceType)
         {
-            // Rejects null and empty keys; a key made only of blank spaces still passes.
-            if (string.IsNullOrEmpty(key))
+            // Rejects null, empty and blank keys.
+            if (string.IsNullOrWhiteSpace(key))
             {
                 throw new ArgumentException("key parameter shouldn't be either null or equals at white space.");
             }

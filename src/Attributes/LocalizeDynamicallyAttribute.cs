@@ -157,9 +157,9 @@ namespace ZenviRex.LocalizationLibrary.Attributes
 
             var attribute = obj as LocalizeDynamicallyAttribute;
 
-            // Equality uses ResourceID alone. When this instance has no ResourceID the call throws
-            // NullReferenceException, even though GetHashCode handles that case.
-            return attribute.ResourceID.Equals(this.ResourceID);
+            // Equality uses ResourceID alone. An attribute without a ResourceID equals only itself,
+            // as GetHashCode gives each such instance its own hash code.
+            return this.ResourceID != null && this.ResourceID.Equals(attribute.ResourceID);
         }
 
         #endregion Methods

@@ -58,9 +58,9 @@ namespace System
                                 }
                                 else
                                 {
-                                    // A parameter with no default gets DBNull.Value, which makes
-                                    // Invoke throw unless the parameter type accepts it.
-                                    parameters[index] = parameterInfo.DefaultValue;
+                                    // A parameter with no default gets null, which Invoke passes
+                                    // as the type's default value.
+                                    parameters[index] = parameterInfo.HasDefaultValue ? parameterInfo.DefaultValue : null;
                                 }
 
                                 index++;

@@ -93,5 +93,29 @@ namespace ZenviRex.LocalizationLibrary.Tests
             LocalizationManager.RegisterAssembly(GetType().Assembly);
             Assert.Equal("Devise", LocalizationManager.GetResourceDescription("Motto")[(Language)"fr"]);
         }
+
+        [Fact]
+        public void ResetAndRegistrationsOnOtherThreadsAllFinish()
+        {
+            Type manager = FreshManager();
+            Call(manager, "set_AppLocalizationProviderType", manager.Assembly.GetType(typeof(VMLocalizationProvider).FullName));
+            Call(manager, "Initialize");
+            var finished = new CountdownEvent(3);
+            Action<Action> repeat = action => new Thread(() =>
+            {
+                for (int i = 0; i < 20000; i++)
+                {
+                    action();
+                }
+
+                finished.Signal();
+            }) { IsBackground = true }.Start();
+
+            repeat(() => Call(manager, "Reset"));
+            repeat(() => Call(manager, "RegisterAssembly", GetType().Assembly));
+            repeat(() => Call(manager, "RegisterLocalizationModel", new object()));
+
+            Assert.True(finished.Wait(10000), "Deadlocked.");
+        }
     }
 }

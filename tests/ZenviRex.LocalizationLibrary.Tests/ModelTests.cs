@@ -1,6 +1,7 @@
 using System;
 using System.Collections.Concurrent;
 using System.Linq;
+using System.Runtime.CompilerServices;
 using Xunit;
 using ZenviRex.LocalizationLibrary;
 using ZenviRex.LocalizationLibrary.Attributes;
@@ -33,9 +34,39 @@ namespace ZenviRex.LocalizationLibrary.Tests
         }
 
         [Fact]
+        public void AModelStaysRegisteredWhenAnotherIsCollected()
+        {
+            WeakReference collected = RegisterAndDrop();
+            GC.Collect();
+            GC.WaitForPendingFinalizers();
+            Assert.False(collected.IsAlive);
+            var model = new ZeroHash();
+
+            LocalizationManager.CurrentLanguage = (Language)"fr";
+
+            Assert.Equal("Bonjour", model.Greeting);
+        }
+
+        [MethodImpl(MethodImplOptions.NoInlining)]
+        private static WeakReference RegisterAndDrop()
+        {
+            return new WeakReference(new TestModel());
+        }
+
+        private class ZeroHash : TestModel
+        {
+            public override int GetHashCode()
+            {
+                return 0;
+            }
+        }
+
+        [Fact]
         public void TwoIdsOnOnePropertyAreRefused()
         {
             Assert.Throws<InvalidOperationException>(() => new TwoIds());
+            Assert.True(new LocalizeDynamicallyAttribute("One").Equals(new LocalizeDynamicallyAttribute("One")));
+            Assert.False(new LocalizeDynamicallyAttribute("One").Equals(new LocalizeDynamicallyAttribute()));
         }
 
         private class TwoIds : LocalizationModel
