@@ -90,7 +90,8 @@ namespace ZenviRex.LocalizationLibrary
             bool isAdded = false;
 
             // The lock covers the check, the write and the publish, so Add calls on the same
-            // resource are serialized, and so are the readers, which take the same lock.
+            // resource are serialized, and so are the indexer and GetLocalizedLanguages, which
+            // take the same lock.
             lock (this.DynamicResourceItems)
             {
                 isAdded = false;
@@ -140,20 +141,9 @@ namespace ZenviRex.LocalizationLibrary
 
         public object GetLocalizedValue()
         {
-            object value = null;
-
             // Reads LocalizationManager.CurrentLanguage once, so the value comes from the language
             // checked.
-            Language language = LocalizationManager.CurrentLanguage;
-            lock (this.DynamicResourceItems)
-            {
-                if (this.DynamicResourceItems.ContainsKey(language))
-                {
-                    value = this.DynamicResourceItems[language];
-                }
-            }
-
-            return value;
+            return this[LocalizationManager.CurrentLanguage];
         }
 
         /// <summary>
@@ -167,14 +157,7 @@ namespace ZenviRex.LocalizationLibrary
             if (language != null)
             {
                 token = new DynamicResourceToken(this.ResourceID, language);
-
-                lock (this.DynamicResourceItems)
-                {
-                    if (this.DynamicResourceItems.ContainsKey(language))
-                    {
-                        token.Value = this.DynamicResourceItems[language];
-                    }
-                }
+                token.Value = this[language];
             }
 
             return token;
