@@ -245,12 +245,8 @@ namespace ZenviRex.LocalizationLibrary
                     throw new InvalidOperationException("You have to assign the property LocalizationProviderType.");
                 }
 
-                bool lockWasTaken = false;
-
-                try
+                lock (_localizationManagerLock)
                 {
-                    Monitor.Enter(_localizationManagerLock, ref lockWasTaken);
-
                     // Keeps a language chosen before Initialize and falls back to "en" only when
                     // none was set.
                     if (CurrentLanguage == null)
@@ -262,12 +258,6 @@ namespace ZenviRex.LocalizationLibrary
 
                     IsInitialized = true;
                 }
-            
-                finally
-                {
-                    if (lockWasTaken) Monitor.Exit(_localizationManagerLock);
-                }
-                
             }
         }
 
@@ -325,13 +315,8 @@ namespace ZenviRex.LocalizationLibrary
             // lock only makes their updates take turns.
             if (_currentLanguage != language)
             {
-                bool lockWasTaken = false;
-
-                try
+                lock (_localizationManagerLock)
                 {
-
-                    Monitor.Enter(_localizationManagerLock, ref lockWasTaken);
-
                     var oldCurrentLanguage = _currentLanguage;
 
                     // Must be set before EnsureCurrentThreadCulture, which reads the field.
@@ -356,11 +341,6 @@ namespace ZenviRex.LocalizationLibrary
                     // This message makes MessagingManager_OnMessage update the worker's language,
                     // refresh bound properties and queue resources that are not yet translated.
                     MessagingManager.Publish(new LanguageMessage(language));
-
-                }
-                finally
-                {
-                    if (lockWasTaken) Monitor.Exit(_localizationManagerLock);
                 }
             }
         }
