@@ -325,7 +325,6 @@ namespace ZenviRex.LocalizationLibrary
                     // Changes culture only on the calling thread; other threads keep their own
                     // culture.
                     EnsureCurrentThreadCulture();
-                    string message = string.Format("The new current language is {0}.", CurrentLanguage.Code);
 
                     // Copied to a local so a concurrent unsubscribe cannot null it between the
                     // check and the call.
@@ -433,8 +432,7 @@ namespace ZenviRex.LocalizationLibrary
                 // and the worker queue.
                 foreach (var newResource in newResources)
                 {
-                    var resource = newResource;
-                    MessagingManager.Publish(new ResourceMessage(resource, Operation.Processed));
+                    MessagingManager.Publish(new ResourceMessage(newResource, Operation.Processed));
                 }
 
                 string message = string.Format("{0} has been processed.", assembly.FullName);
@@ -498,9 +496,8 @@ namespace ZenviRex.LocalizationLibrary
                                             string targetResourceID = null;
                                             var dynamicResourceQueue = new Queue<LocalizeDynamicallyAttribute>();
                                             bool? isStatic = null;
-                                            foreach (Attribute attribute in attributes)
+                                            foreach (ILocalizationAttribute localizationAttribute in attributes)
                                             {
-                                                var localizationAttribute = (ILocalizationAttribute)attribute;
                                                 if (localizationAttribute is LocalizeAttribute)
                                                 {
                                                     // A static attribute is rejected after any other
@@ -604,11 +601,9 @@ namespace ZenviRex.LocalizationLibrary
                 // current language.
                 foreach (var newResource in newResources)
                 {
-                    var resource = newResource;
-                    MessagingManager.Publish(new ResourceMessage(resource, Operation.Processed));
+                    MessagingManager.Publish(new ResourceMessage(newResource, Operation.Processed));
                 }
 
-                string message = string.Format("The localization model {0} has been processed.", localizationModel.GetType().FullName);
                 // Causes an immediate refresh of this instance's properties.
                 MessagingManager.Publish(new LocalizationModelMessage(localizationModel, Operation.Processed));
             }
@@ -640,7 +635,7 @@ namespace ZenviRex.LocalizationLibrary
             // Runs on the worker when a translation arrives. It refreshes bindings only if the
             // result is for the language the queue is serving now, so late results for an old
             // language update the table without refreshing.
-            LocalizationWorker.OnLocalization += new LocalizationCompletionCallback((DynamicResourceToken localizedToken) =>
+            LocalizationWorker.OnLocalization += (DynamicResourceToken localizedToken) =>
             {
                 if (localizedToken != null)
                 {
@@ -661,15 +656,14 @@ namespace ZenviRex.LocalizationLibrary
                         PublishAllPropertiesValue(localizedToken.ResourceID);
                     }
                 }
-            }
-            );
+            };
 
 
             LocalizationWorker.Start();
 
             // Removing first keeps a single subscription if this method runs more than once.
-            MessagingManager.OnMessage -= new MessageEventHandler(MessagingManager_OnMessage);
-            MessagingManager.OnMessage += new MessageEventHandler(MessagingManager_OnMessage);
+            MessagingManager.OnMessage -= MessagingManager_OnMessage;
+            MessagingManager.OnMessage += MessagingManager_OnMessage;
         }
 
         private static void MessagingManager_OnMessage(object sender, MessageEventArgs e)
