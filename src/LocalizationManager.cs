@@ -47,30 +47,30 @@ namespace ZenviRex.LocalizationLibrary
             {
                 // Lock-free add: retry the combine until CompareExchange shows no other thread
                 // replaced the delegate in between, so a concurrent subscription is never lost.
-                LanguageChangedEventHandler initHandler = _languageChanged;
-                LanguageChangedEventHandler newHandler;
+                LanguageChangedEventHandler currentHandler = _languageChanged;
+                LanguageChangedEventHandler expectedHandler;
                 do
                 {
-                    newHandler = initHandler;
-                    LanguageChangedEventHandler adHandler = (LanguageChangedEventHandler)Delegate.Combine(newHandler, value);
-                    initHandler = Interlocked.CompareExchange(ref _languageChanged, adHandler, newHandler);
+                    expectedHandler = currentHandler;
+                    LanguageChangedEventHandler updatedHandler = (LanguageChangedEventHandler)Delegate.Combine(expectedHandler, value);
+                    currentHandler = Interlocked.CompareExchange(ref _languageChanged, updatedHandler, expectedHandler);
                 }
-                while (initHandler != newHandler);
+                while (currentHandler != expectedHandler);
             }
 
             remove
             {
                 // Same retry loop as add; removing a handler that was never added leaves the list
                 // unchanged.
-                LanguageChangedEventHandler initHandler = _languageChanged;
-                LanguageChangedEventHandler newHandler;
+                LanguageChangedEventHandler currentHandler = _languageChanged;
+                LanguageChangedEventHandler expectedHandler;
                 do
                 {
-                    newHandler = initHandler;
-                    LanguageChangedEventHandler adHandler = (LanguageChangedEventHandler)Delegate.Remove(newHandler, value);
-                    initHandler = Interlocked.CompareExchange(ref _languageChanged, adHandler, newHandler);
+                    expectedHandler = currentHandler;
+                    LanguageChangedEventHandler updatedHandler = (LanguageChangedEventHandler)Delegate.Remove(expectedHandler, value);
+                    currentHandler = Interlocked.CompareExchange(ref _languageChanged, updatedHandler, expectedHandler);
                 }
-                while (initHandler != newHandler);
+                while (currentHandler != expectedHandler);
             }
         }
 
@@ -79,32 +79,32 @@ namespace ZenviRex.LocalizationLibrary
             add
             {
                 // Lock-free subscription, same pattern as LanguageChanged.
-                EventHandler initHandler = _onReset;
-                EventHandler newHandler;
+                EventHandler currentHandler = _onReset;
+                EventHandler expectedHandler;
                 do
                 {
-                    newHandler = initHandler;
-                    EventHandler adHandler = (EventHandler)Delegate.Combine(newHandler, value);
-                    initHandler = Interlocked.CompareExchange(ref _onReset
-                        , adHandler
-                        , newHandler);
+                    expectedHandler = currentHandler;
+                    EventHandler updatedHandler = (EventHandler)Delegate.Combine(expectedHandler, value);
+                    currentHandler = Interlocked.CompareExchange(ref _onReset
+                        , updatedHandler
+                        , expectedHandler);
                 }
-                while (initHandler != newHandler);
+                while (currentHandler != expectedHandler);
             }
             remove
             {
                 // Retries until the removal is applied to the delegate that is actually stored.
-                EventHandler initHandler = _onReset;
-                EventHandler newHandler;
+                EventHandler currentHandler = _onReset;
+                EventHandler expectedHandler;
                 do
                 {
-                    newHandler = initHandler;
-                    EventHandler adHandler = (EventHandler)Delegate.Remove(newHandler, value);
-                    initHandler = Interlocked.CompareExchange(ref _onReset
-                        , adHandler
-                        , newHandler);
+                    expectedHandler = currentHandler;
+                    EventHandler updatedHandler = (EventHandler)Delegate.Remove(expectedHandler, value);
+                    currentHandler = Interlocked.CompareExchange(ref _onReset
+                        , updatedHandler
+                        , expectedHandler);
                 }
-                while (initHandler != newHandler);
+                while (currentHandler != expectedHandler);
             }
         }
 
@@ -558,7 +558,7 @@ namespace ZenviRex.LocalizationLibrary
                                                 {
                                                     targetResourceID = Guid.NewGuid().ToString();
                                                 }
-                                                LocalizeDynamicallyAttribute resourceReflectionInfo = dynamicResourceQueue.Dequeue();
+                                                LocalizeDynamicallyAttribute dynamicLocalizationAttribute = dynamicResourceQueue.Dequeue();
                                                 DynamicResource dynamicResource = DynamicResourcesTable[targetResourceID];
                                                 if (dynamicResource == null)
                                                 {
@@ -569,10 +569,10 @@ namespace ZenviRex.LocalizationLibrary
                                                 // An attribute without both a language and a value
                                                 // still binds the property; the text comes from the
                                                 // worker later.
-                                                if (resourceReflectionInfo.Language != null
-                                                    && resourceReflectionInfo.Value != null)
+                                                if (dynamicLocalizationAttribute.Language != null
+                                                    && dynamicLocalizationAttribute.Value != null)
                                                 {
-                                                    dynamicResource.Add((Language)resourceReflectionInfo.Language, resourceReflectionInfo.Value, resourceReflectionInfo.Policy, false);
+                                                    dynamicResource.Add((Language)dynamicLocalizationAttribute.Language, dynamicLocalizationAttribute.Value, dynamicLocalizationAttribute.Policy, false);
                                                 }
                                                 if (!newResources.Contains(dynamicResource))
                                                 {
@@ -748,24 +748,20 @@ namespace ZenviRex.LocalizationLibrary
 
         internal static void SetCurrentTokenLocalization(DynamicResourceToken[] dynamicResourceTokens)
         {
-            bool localizationFinished = false;
+            bool isLocalizing = false;
             if (dynamicResourceTokens != null
                 && dynamicResourceTokens.Length > 0)
             {
-                DynamicResourceToken[] newDynamicResourceTokens = null;
-
                 // Only tokens for the current language count; tokens for other languages do not
                 // change the status.
-                newDynamicResourceTokens = (from resourceToken in dynamicResourceTokens
+                DynamicResourceToken[] currentLanguageTokens = (from resourceToken in dynamicResourceTokens
                     where resourceToken.Language == CurrentLanguage
                     select resourceToken).ToArray();
 
-
-                // True while current-language tokens are pending, despite the variable name.
-                localizationFinished = ((newDynamicResourceTokens != null) && (newDynamicResourceTokens.Length > 0));
+                isLocalizing = currentLanguageTokens.Length > 0;
             }
 
-            EngineInfo.SetIsLocalizing(localizationFinished);
+            EngineInfo.SetIsLocalizing(isLocalizing);
 
         }
 

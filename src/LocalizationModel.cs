@@ -17,27 +17,27 @@ namespace ZenviRex.LocalizationLibrary
             add
             {
                 // Lock-free subscription, same pattern as the manager's events.
-                PropertyChangedEventHandler initHandler = _propertyChanged;
-                PropertyChangedEventHandler newHandler;
+                PropertyChangedEventHandler currentHandler = _propertyChanged;
+                PropertyChangedEventHandler expectedHandler;
                 do
                 {
-                    newHandler = initHandler;
-                    PropertyChangedEventHandler adHandler = (PropertyChangedEventHandler)Delegate.Combine(newHandler, value);
-                    initHandler = System.Threading.Interlocked.CompareExchange(ref _propertyChanged, adHandler, newHandler);
+                    expectedHandler = currentHandler;
+                    PropertyChangedEventHandler updatedHandler = (PropertyChangedEventHandler)Delegate.Combine(expectedHandler, value);
+                    currentHandler = System.Threading.Interlocked.CompareExchange(ref _propertyChanged, updatedHandler, expectedHandler);
                 }
-                while (initHandler != newHandler);
+                while (currentHandler != expectedHandler);
             }
             remove
             {
-                PropertyChangedEventHandler initHandler = _propertyChanged;
-                PropertyChangedEventHandler newHandler;
+                PropertyChangedEventHandler currentHandler = _propertyChanged;
+                PropertyChangedEventHandler expectedHandler;
                 do
                 {
-                    newHandler = initHandler;
-                    PropertyChangedEventHandler adHandler = (PropertyChangedEventHandler)Delegate.Remove(newHandler, value);
-                    initHandler = System.Threading.Interlocked.CompareExchange(ref _propertyChanged, adHandler, newHandler);
+                    expectedHandler = currentHandler;
+                    PropertyChangedEventHandler updatedHandler = (PropertyChangedEventHandler)Delegate.Remove(expectedHandler, value);
+                    currentHandler = System.Threading.Interlocked.CompareExchange(ref _propertyChanged, updatedHandler, expectedHandler);
                 }
-                while (initHandler != newHandler);
+                while (currentHandler != expectedHandler);
             }
         }
 
