@@ -94,8 +94,6 @@ namespace ZenviRex.LocalizationLibrary
             // take the same lock.
             lock (this.DynamicResourceItems)
             {
-                isAdded = false;
-
                 // A new language is always stored. For a language that already has a value, only
                 // OverrideExisting replaces it; any other policy leaves the old value and sends no
                 // message.

@@ -162,14 +162,12 @@ namespace ZenviRex.LocalizationLibrary
             }
             set
             {
-                // Null is rejected before the type check, so the later null test always passes.
                 if (value == null)
                 {
                     throw new InvalidOperationException("You can't assign null.");
                 }
                 // Accepts LocalizationProvider itself or any type derived from it.
-                if (value != null
-                    && typeof(LocalizationProvider).IsAssignableFrom(value) == false)
+                if (typeof(LocalizationProvider).IsAssignableFrom(value) == false)
                 {
                     throw new InvalidOperationException("You have to assign a type that inherits from the class LocalizationProvider.");
                 }

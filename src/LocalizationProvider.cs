@@ -73,7 +73,7 @@ namespace ZenviRex.LocalizationLibrary
             LocalizationCompletionCallback callback = OnLocalization;
             if (callback != null)
             {
-                OnLocalization(Token); 
+                callback(Token);
             }
         }
 

@@ -126,7 +126,7 @@ namespace ZenviRex.LocalizationLibrary.Threading
                         }
 
                         // Clean inactive jobs
-                        if (!Jobs[keyValuePairJob.Key].Thread.IsAlive)
+                        if (!keyValuePairJob.Value.Thread.IsAlive)
                         {
                             inactiveTokens = inactiveTokens ?? new DynamicResourceToken[0];
                             // The array grows by one per finished job, e.g. three finished jobs
