@@ -76,7 +76,7 @@ namespace ZenviRex.LocalizationLibrary.Example
             {
                 LocalizationManager.CurrentLanguage = (Language)code;
                 // Farewell comes from the provider, on a thread of its own.
-                SpinWait.SpinUntil(() => model.Farewell != null, 3000);
+                SpinWait.SpinUntil(() => model.Farewell != null, TimeSpan.FromMilliseconds(LocalizationManager.MaxWaitingMillisecondForLocalization));
                 Console.WriteLine("{0}: Title={1} Greeting={2} Farewell={3} \"Welcome\".Localize()={4}",
                     code, model.Title, model.Greeting, model.Farewell, "Welcome".Localize());
             }
