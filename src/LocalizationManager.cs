@@ -499,8 +499,8 @@ namespace ZenviRex.LocalizationLibrary
                                                 if (localizationAttribute is LocalizeAttribute)
                                                 {
                                                     // A static attribute is rejected after any other
-                                                    // attribute, and once one is accepted, so are the
-                                                    // dynamic attributes that follow.
+                                                    // attribute, and once one is accepted, the dynamic
+                                                    // attributes that follow are rejected too.
                                                     if (isStatic != null)
                                                     {
                                                         throw new InvalidOperationException("Invalid operation occurs because of a wrong definition of the localization attribute. You can register only one static resources for each property");
